@@ -78,10 +78,11 @@ public class CardDataBlockTests
    }
 
    [Fact]
-   public void InvalidSessionCountThrowsWhenAnInvalidListIsNull()
+   public void InvalidSessionCountTakesANullInvalidListAsEmpty()
    {
-      Assert.Throws<NullReferenceException>(() => new VentilatorCDBv1(6, null, null, null, null, null).InvalidSessionCount);
-      Assert.Throws<NullReferenceException>(() => new SleepXPaPCDBv1(7, null, null, null, null, null).InvalidSessionCount);
+      Assert.Equal(0, new VentilatorCDBv1(6, null, null, null, null, null).InvalidSessionCount);
+      Assert.Equal(0, new SleepXPaPCDBv1(7, null, null, null, null, null).InvalidSessionCount);
+      Assert.Equal(0, new SimpleComplianceEventCDB(2, null, null, null).InvalidSessionCount);
    }
 
    [Fact]

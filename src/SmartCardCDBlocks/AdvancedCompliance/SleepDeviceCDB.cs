@@ -19,8 +19,8 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
         protected TherapySessions longTermTrendSessions;
 
         /// <summary>
-        /// Invalid session lists are stored as passed in and may be null; InvalidSessionCount does
-        /// not check for null.
+        /// Invalid session lists are stored as passed in and may be null; InvalidSessionCount counts
+        /// a null list as empty.
         /// </summary>
         protected RawSessions invalidProfileSessions;
         protected RawSessions invalidTrendSessions;
@@ -47,9 +47,9 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
         {
             get
             {
-                // Throws if either invalid list was left null by the constructor, because both
-                // counts are read without a check.
-                return invalidProfileSessions.Count + invalidTrendSessions.Count;
+                // A list left null by the constructor counts as empty.
+                return (invalidProfileSessions == null ? 0 : invalidProfileSessions.Count)
+                    + (invalidTrendSessions == null ? 0 : invalidTrendSessions.Count);
             }
         }
 

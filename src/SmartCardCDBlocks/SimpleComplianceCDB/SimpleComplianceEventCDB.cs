@@ -48,8 +48,8 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
         {
             get
             {
-                // Throws if the block was built with a null invalid-session list.
-                return invalidSessions.Count;
+                // A block built with a null invalid-session list has none.
+                return (invalidSessions == null) ? 0 : invalidSessions.Count;
             }
         }
         #endregion

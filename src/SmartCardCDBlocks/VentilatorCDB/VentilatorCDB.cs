@@ -82,8 +82,9 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
         {
             get
             {
-                // Throws if either invalid list is null.
-                return invalidProfileSessions.Count + invalidTrendSessions.Count;
+                // A null invalid list counts as empty.
+                return (invalidProfileSessions == null ? 0 : invalidProfileSessions.Count)
+                    + (invalidTrendSessions == null ? 0 : invalidTrendSessions.Count);
             }
         }
         #endregion
