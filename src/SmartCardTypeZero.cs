@@ -143,7 +143,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard
             get
             {
                 // Fixed brand value for this card type; writes to this property are ignored.
-                return 21065;
+                return EXPECTED_RI_BRAND;
             }
             set{}
         }

@@ -97,7 +97,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
 
       #endregion
 
-      private const UInt32 outOfRangeAddr = 100000;
+      private const UInt32 outOfRangeAddr = InvalidAddr;
       private UInt32 blockPosition;
 
       /// <summary>

@@ -1,6 +1,7 @@
 using System;
 
 using Encore.Logger;
+using Zentevik.Obtedex.TherapyDataContainers.Base;
 using Zentevik.Obtedex.TherapyDataContainers.PTD;
 using Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCardBlocks;
 
@@ -56,7 +57,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
             {
                 // The reported block version is fixed by the class and ignores the CDBVersion
                 // passed to the constructor.
-                return 7;
+                return (uint)CDB_Versions.CDB_V7;
             }
         }
         #endregion
@@ -78,7 +79,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
             get
             {
                 // Fixed version for this layout, independent of the CDBVersion argument.
-                return 8;
+                return (uint)CDB_Versions.CDB_V8;
             }
         }
         #endregion
@@ -100,7 +101,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
             get
             {
                 // Fixed version for this layout, independent of the CDBVersion argument.
-                return 13;
+                return (uint)CDB_Versions.CDB_V13;
             }
         }
         #endregion

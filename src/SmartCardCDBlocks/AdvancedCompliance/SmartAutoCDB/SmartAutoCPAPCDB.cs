@@ -1,6 +1,7 @@
 using System;
 
 using Encore.Logger;
+using Zentevik.Obtedex.TherapyDataContainers.Base;
 using Zentevik.Obtedex.TherapyDataContainers.PTD;
 using Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCardBlocks;
 
@@ -39,7 +40,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
             {
                 // Fixed block version reported for this device type, whatever CDBVersion was
                 // passed in.
-                return 3;
+                return (uint)CDB_Versions.CDB_V3;
             }
         }
         #endregion
