@@ -45,8 +45,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
       {
          XmlElement xelRoot = document.CreateElement("CardDataBlock");
 
-         XmlNode xelNode = fosqQuestionnaires.ToXml(document);
-         xelRoot.AppendChild(xelNode);
+         xelRoot.AppendChild(fosqQuestionnaires.ToXml(document));
 
          return xelRoot;
       }

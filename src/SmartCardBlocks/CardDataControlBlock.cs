@@ -95,8 +95,8 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
       {
          this.blockStartingPosition = startPosition;
          this.ValidFlag = 0;
-         this.BeginData = (UInt32)INVALID_USHORT_VALUE;
-         this.EndData = (UInt32)INVALID_USHORT_VALUE;
+         this.BeginData = INVALID_USHORT_VALUE;
+         this.EndData = INVALID_USHORT_VALUE;
          this.RecordedVersionChecksum = INVALID_BYTE_VALUE;
       }
 

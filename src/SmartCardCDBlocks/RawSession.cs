@@ -115,10 +115,9 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
                 return false;
             }
 
-            ArrayList nineByteArrayList = ByteManipulator.nineByte( data, index);
             // The extracted bytes are wrapped in a new session with timestamp 0 so the same
             // accessors can be used on them.
-            sessionToPopulate = new RawSession( 0,nineByteArrayList);
+            sessionToPopulate = new RawSession( 0, ByteManipulator.nineByte( data, index));
             return true;
         }
 
@@ -130,8 +129,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
                 return false;
             }
 
-            ArrayList eightByteArrayList = ByteManipulator.eightByte( data, index);
-            sessionToPopulate = new RawSession( 0,eightByteArrayList);
+            sessionToPopulate = new RawSession( 0, ByteManipulator.eightByte( data, index));
             return true;
         }
 

@@ -111,8 +111,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
             if (profileSessions != null && profileSessions.Count > 0)
             {
                 XmlNode profileSessionsNode = document.CreateElement("ProfileSessions");
-                XmlNode tempNode = profileSessions.ToXml(document);
-                profileSessionsNode.AppendChild(tempNode);
+                profileSessionsNode.AppendChild(profileSessions.ToXml(document));
                 sleepDeviceCDBNode.AppendChild(profileSessionsNode);
             }
 
@@ -120,8 +119,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
             if (invalidProfileSessions != null && invalidProfileSessions.Count > 0)
             {
                 XmlNode invalidProfileSessionsNode = document.CreateElement("InvalidProfileSessions");
-                XmlNode tempNode = invalidProfileSessions.ToXml(document);
-                invalidProfileSessionsNode.AppendChild(tempNode);
+                invalidProfileSessionsNode.AppendChild(invalidProfileSessions.ToXml(document));
                 sleepDeviceCDBNode.AppendChild(invalidProfileSessionsNode);
             }            
 
@@ -129,8 +127,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
             if (longTermTrendSessions != null && longTermTrendSessions.Count > 0)
             {
                 XmlNode trendSessionsNode = document.CreateElement("TrendSessions");
-                XmlNode tempNode = longTermTrendSessions.ToXml(document);
-                trendSessionsNode.AppendChild(tempNode);
+                trendSessionsNode.AppendChild(longTermTrendSessions.ToXml(document));
                 sleepDeviceCDBNode.AppendChild(trendSessionsNode);
             }
 
@@ -138,8 +135,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
             if (invalidTrendSessions != null && invalidTrendSessions.Count > 0)
             {
                 XmlNode invalidTrendSessionsNode = document.CreateElement("InvalidTrendSessions");
-                XmlNode tempNode = invalidTrendSessions.ToXml(document);
-                invalidTrendSessionsNode.AppendChild(tempNode);
+                invalidTrendSessionsNode.AppendChild(invalidTrendSessions.ToXml(document));
                 sleepDeviceCDBNode.AppendChild(invalidTrendSessionsNode);
             }
 

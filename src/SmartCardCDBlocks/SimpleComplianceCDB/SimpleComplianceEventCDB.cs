@@ -94,8 +94,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
             if (complianceEventSessions != null && complianceEventSessions.Count > 0)
             {
                 XmlNode trendSessionsNode = document.CreateElement("TrendSessions");
-                XmlNode tempNode = complianceEventSessions.ToXml(document);
-                trendSessionsNode.AppendChild(tempNode);
+                trendSessionsNode.AppendChild(complianceEventSessions.ToXml(document));
                 complianceEventLogNode.AppendChild(trendSessionsNode);
             }
 
@@ -105,8 +104,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
                 // Invalid compliance sessions are written under the InvalidTrendSessions name, the
                 // same as the trend groups in other blocks.
                 XmlNode invalidTrendSessionsNode = document.CreateElement("InvalidTrendSessions");
-                XmlNode tempNode = invalidSessions.ToXml(document);
-                invalidTrendSessionsNode.AppendChild(tempNode);
+                invalidTrendSessionsNode.AppendChild(invalidSessions.ToXml(document));
                 complianceEventLogNode.AppendChild(invalidTrendSessionsNode);
             }
 

@@ -109,8 +109,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
             if (profileSessions != null && profileSessions.Count > 0)
             {
                 XmlElement profileSessionsNode = document.CreateElement("ProfileSessions");
-                XmlNode tempNode = profileSessions.ToXml(document);
-                profileSessionsNode.AppendChild(tempNode);
+                profileSessionsNode.AppendChild(profileSessions.ToXml(document));
                 ventilatorCDBNode.AppendChild( profileSessionsNode );
             }
 
@@ -118,8 +117,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
             if (invalidProfileSessions != null && invalidProfileSessions.Count > 0)
             {
                 XmlNode invalidProfileSessionsNode = document.CreateElement("InvalidProfileSessions");
-                XmlNode tempNode = invalidProfileSessions.ToXml(document);
-                invalidProfileSessionsNode.AppendChild(tempNode);
+                invalidProfileSessionsNode.AppendChild(invalidProfileSessions.ToXml(document));
                 ventilatorCDBNode.AppendChild(invalidProfileSessionsNode);
             }
 
@@ -127,8 +125,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
             if (complianceEventSessions != null && complianceEventSessions.Count > 0)
             {
                 XmlElement trendSessionsNode = document.CreateElement("TrendSessions");
-                XmlNode tempNode = complianceEventSessions.ToXml(document);
-                trendSessionsNode.AppendChild(tempNode);
+                trendSessionsNode.AppendChild(complianceEventSessions.ToXml(document));
                 ventilatorCDBNode.AppendChild( trendSessionsNode );
             }
 
@@ -136,8 +133,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
             if (invalidTrendSessions != null && invalidTrendSessions.Count > 0)
             {
                 XmlNode invalidTrendSessionsNode = document.CreateElement("InvalidTrendSessions");
-                XmlNode tempNode = invalidTrendSessions.ToXml(document);
-                invalidTrendSessionsNode.AppendChild(tempNode);
+                invalidTrendSessionsNode.AppendChild(invalidTrendSessions.ToXml(document));
                 ventilatorCDBNode.AppendChild(invalidTrendSessionsNode);
             }
 
