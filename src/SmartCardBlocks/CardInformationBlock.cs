@@ -127,65 +127,65 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
 
          // The recorded checksum is dumped under the name TargetChecksum so it matches the layout
          // offset name.
-         XmlElement xelStartUIDB = document.CreateElement("TargetChecksum");
+         XmlElement xelField = document.CreateElement("TargetChecksum");
          XmlAttribute xattr = document.CreateAttribute("Value");
          xattr.Value = this.RecordedChecksum.ToString();
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
-         xelStartUIDB = document.CreateElement("ComputedChecksum");
+         xelField = document.CreateElement("ComputedChecksum");
          xattr = document.CreateAttribute("Value");
          xattr.Value = this.ComputedChecksum.ToString();
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
-         xelStartUIDB = document.CreateElement("StartAddrUIDB");
+         xelField = document.CreateElement("StartAddrUIDB");
          xattr = document.CreateAttribute("Value");
          xattr.Value = this.StartAddrUIDB.ToString();
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
-         xelStartUIDB = document.CreateElement("EndAddrUIDB");
+         xelField = document.CreateElement("EndAddrUIDB");
          xattr = document.CreateAttribute("Value");
          xattr.Value = this.EndAddrUIDB.ToString();
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
-         xelStartUIDB = document.CreateElement("StartAddrCPB");
+         xelField = document.CreateElement("StartAddrCPB");
          xattr = document.CreateAttribute("Value");
          xattr.Value = this.StartAddrCPB.ToString();
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
-         xelStartUIDB = document.CreateElement("EndAddrCPB");
+         xelField = document.CreateElement("EndAddrCPB");
          xattr = document.CreateAttribute("Value");
          xattr.Value = this.EndAddrCPB.ToString();
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
-         xelStartUIDB = document.CreateElement("StartAddrCDCB");
+         xelField = document.CreateElement("StartAddrCDCB");
          xattr = document.CreateAttribute("Value");
          xattr.Value = this.StartAddrCDCB.ToString();
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
-         xelStartUIDB = document.CreateElement("EndAddrCDCB");
+         xelField = document.CreateElement("EndAddrCDCB");
          xattr = document.CreateAttribute("Value");
          xattr.Value = this.EndAddrCDCB.ToString();
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
-         xelStartUIDB = document.CreateElement("StartAddrCDB");
+         xelField = document.CreateElement("StartAddrCDB");
          xattr = document.CreateAttribute("Value");
          xattr.Value = this.StartAddrCDB.ToString();
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
-         xelStartUIDB = document.CreateElement("EndAddrCDB");
+         xelField = document.CreateElement("EndAddrCDB");
          xattr = document.CreateAttribute("Value");
          xattr.Value = this.EndAddrCDB.ToString();
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
          return xelStartBlock;
       }

@@ -118,55 +118,55 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
       {
          XmlNode xelStartBlock = base.ToXml(document);
 
-         XmlElement xelStartUIDB = document.CreateElement("RecordedChecksum");
+         XmlElement xelField = document.CreateElement("RecordedChecksum");
          XmlAttribute xattr = document.CreateAttribute("Value");
          xattr.Value = this.RecordedChecksum.ToString();
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
-         xelStartUIDB = document.CreateElement("ComputedChecksum");
+         xelField = document.CreateElement("ComputedChecksum");
          xattr = document.CreateAttribute("Value");
          xattr.Value = this.ComputedChecksum.ToString();
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
-         xelStartUIDB = document.CreateElement("PersonalID");
+         xelField = document.CreateElement("PersonalID");
          xattr = document.CreateAttribute("Value");
          // A null field is written as "empty" so the attribute is always present; the dump does
          // not tell a null field from one that literally holds "empty".
          xattr.Value = this.PersonalID == null ? "empty" : this.PersonalID;
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
-         xelStartUIDB = document.CreateElement("PatientFirstName");
+         xelField = document.CreateElement("PatientFirstName");
          xattr = document.CreateAttribute("Value");
          xattr.Value = this.PatientFName == null ? "empty" : this.PatientFName;
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
-         xelStartUIDB = document.CreateElement("PatientLastName");
+         xelField = document.CreateElement("PatientLastName");
          xattr = document.CreateAttribute("Value");
          xattr.Value = this.PatientLName == null ? "empty" : this.PatientLName;
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
-         xelStartUIDB = document.CreateElement("SerialNumber");
+         xelField = document.CreateElement("SerialNumber");
          xattr = document.CreateAttribute("Value");
          xattr.Value = this.SerialNumber == null ? "empty" : this.SerialNumber;
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
-         xelStartUIDB = document.CreateElement("ModelNumber");
+         xelField = document.CreateElement("ModelNumber");
          xattr = document.CreateAttribute("Value");
          xattr.Value = this.ModelNumber == null ? "empty" : this.ModelNumber;
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
-         xelStartUIDB = document.CreateElement("TextData");
+         xelField = document.CreateElement("TextData");
          xattr = document.CreateAttribute("Value");
          xattr.Value = this.TextData == null ? "empty" : this.TextData;
-         xelStartUIDB.SetAttributeNode(xattr);
-         xelStartBlock.AppendChild(xelStartUIDB);
+         xelField.SetAttributeNode(xattr);
+         xelStartBlock.AppendChild(xelField);
 
          return xelStartBlock;
       }
