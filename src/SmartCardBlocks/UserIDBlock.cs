@@ -85,14 +85,14 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
          textDataSize = 32,
       }
 
-      uint blockPostion;
-      public UInt32 PersonalIDOffset { get { return (UInt32)UIDBV2BlockOffsets.personalID + blockPostion; } }
-      public UInt32 PatientFNameOffset { get { return (UInt32)UIDBV2BlockOffsets.patientFName + blockPostion; } }
-      public UInt32 PatientLNameOffset { get { return (UInt32)UIDBV2BlockOffsets.patientLName + blockPostion; } }
-      public UInt32 SerialNumberOffset { get { return (UInt32)UIDBV2BlockOffsets.serialNumber + blockPostion; } }
-      public UInt32 ModelNumberOffset { get { return (UInt32)UIDBV2BlockOffsets.modelNumber + blockPostion; } }
-      public UInt32 TextDataOffset { get { return (UInt32)UIDBV2BlockOffsets.textData + blockPostion; } }
-      public UInt32 RecordedChecksumOffset { get { return (UInt32)UIDBV2BlockOffsets.recordedChecksum + blockPostion; } }
+      uint blockPosition;
+      public UInt32 PersonalIDOffset { get { return (UInt32)UIDBV2BlockOffsets.personalID + blockPosition; } }
+      public UInt32 PatientFNameOffset { get { return (UInt32)UIDBV2BlockOffsets.patientFName + blockPosition; } }
+      public UInt32 PatientLNameOffset { get { return (UInt32)UIDBV2BlockOffsets.patientLName + blockPosition; } }
+      public UInt32 SerialNumberOffset { get { return (UInt32)UIDBV2BlockOffsets.serialNumber + blockPosition; } }
+      public UInt32 ModelNumberOffset { get { return (UInt32)UIDBV2BlockOffsets.modelNumber + blockPosition; } }
+      public UInt32 TextDataOffset { get { return (UInt32)UIDBV2BlockOffsets.textData + blockPosition; } }
+      public UInt32 RecordedChecksumOffset { get { return (UInt32)UIDBV2BlockOffsets.recordedChecksum + blockPosition; } }
 
 
       /// <summary>
@@ -111,7 +111,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.SmartCard.SmartCard
 
       public UserIDBlockV2(UInt32 BlockPosition)
       {
-         this.blockPostion = BlockPosition;
+         this.blockPosition = BlockPosition;
       }
 
       public override XmlNode ToXml(XmlDocument document)
